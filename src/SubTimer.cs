@@ -1,0 +1,136 @@
+using UnityEngine;
+using System.Collections.Generic;
+using UnityEngine.UI;
+
+/// <summary>
+/// Shows a countdown to a time stored in PlayerPrefs and fires "GainSomethingByTime" when it runs
+/// out.
+/// </summary>
+public class SubTimer : MonoBehaviour
+{
+#region struct
+		public delegate string lootWord ();
+
+		public Dictionary<string,lootWord> lootWords=new Dictionary<string, lootWord> ();
+
+		void Start ()
+		{
+				
+		}
+#endregion
+		public TextMesh[] timeText;
+		public Text timeTextUI;
+		public GUIText timeTextGui;
+		public string prefString;
+		public string dicKeyType;
+		bool initialized;
+ 
+		public float updateDelay= 0.0f;
+		public bool isbyValue= false;
+		public string text;
+		public string emptyText=string.Empty;
+		public string[] keys;
+ 
+		float lastTime;
+
+		public bool isDone=true;
+		public bool shouldContinuToNextTime=false;
+		public int secondsToGo;
+		public int minuteToGo=30;
+		public int hoursToGo=0;
+
+		void Awake ()
+		{
+				// Guards against adding the same dicKeyType twice, which Dictionary.Add would
+				// reject.
+				if (!initialized) {
+						Initialize ();
+				}
+		}
+		void Initialize ()
+		{
+				lootWords.Add (dicKeyType, delegate {
+						// The pref holds a DateTime string; a missing or unparsable value makes
+						// Convert.ToDateTime throw.
+						System.TimeSpan turnTimer=System.Convert.ToDateTime(PlayerPrefs.GetString(prefString))-System.DateTime.Now;
+						if(turnTimer.TotalSeconds<=0)
+						{
+								// When repeating, the deadline moves to now plus hours, minutes
+								// and seconds, so the reward fires once per period rather than
+								// every refresh.
+								if(shouldContinuToNextTime)
+								{
+										Debug.Log("Sala yah ku update hora");
+
+									
+										System.TimeSpan wt = new System.TimeSpan(hoursToGo, minuteToGo, secondsToGo);
+										System.DateTime tm = System.DateTime.Now+wt;
+										PlayerPrefs.SetString(prefString, tm.ToString());
+			
+										UpdateStuff();
+								}
+								else
+								{
+
+										UpdateStuff();
+								}
+								return emptyText;
+						}
+						if(turnTimer.Days>0)
+							return turnTimer.Days + " Days";
+						// Hours are not shown, so 1 h 5 min 3 s reads as "05:03".
+						return string.Format("{0:00}:{1:00}",turnTimer.Minutes,turnTimer.Seconds);
+				});
+				initialized=true;
+		}
+void StartNextTime()
+{
+	System.TimeSpan wt = new System.TimeSpan(hoursToGo, minuteToGo, secondsToGo);
+	System.DateTime tm = System.DateTime.Now+wt;
+	PlayerPrefs.SetString(prefString, tm.ToString());
+}
+		void UpdateLabel ()
+		{
+				// Each key fills one placeholder of text; unknown keys become emptyText, so "{0}"
+				// stays valid.
+				object[] values=new object[keys.Length];
+				for (int i=0; i<keys.Length; i++) {
+						if (lootWords.ContainsKey (keys [i])) {
+								values [i] = lootWords [keys [i]] ();
+						} else {
+								values [i] = emptyText;
+						}
+				}
+
+				if(timeText.Length > 0) {
+			for(int i =0 ; i < timeText.Length ; i++)
+				timeText[i].text = string.Format(text, values);
+		}
+
+		if(timeTextGui)
+		{
+			timeTextGui.text=string.Format(text, values);
+		}
+		if(timeTextUI)
+		{
+			timeTextUI.text = string.Format(text, values);
+		}
+
+		}
+		void Update ()
+		{
+				// A zero or negative delay turns refreshing off entirely.
+				if (updateDelay <= 0.0f)
+					return;
+				// Unscaled time keeps the countdown moving while Time.timeScale is 0.
+				if (lastTime + updateDelay > Time.unscaledTime)
+					return;
+				lastTime = Time.unscaledTime;
+		
+				UpdateLabel();		
+		}
+void UpdateStuff()
+{
+	SendMessage("GainSomethingByTime",SendMessageOptions.DontRequireReceiver);
+}
+}
