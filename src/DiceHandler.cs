@@ -184,7 +184,7 @@ public class DiceHandler : MonoBehaviour {
 		#region For spell + pos
 		_piececallbackUpdateLink= "http://www.galrotor.example/mobilegames/ludolive/dicecallbackUpdatelink.php";
 		WWWForm form = new WWWForm();
-		form.AddField("myPost", GameManagerOnline.instance.GetEmail());
+		form.AddField("myPost", GameData.GetEmail());
 		form.AddField("callbackPost", st);
 		#endregion
 		

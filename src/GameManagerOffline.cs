@@ -324,6 +324,9 @@ public class GameManagerOffline : MonoBehaviour {
         if (overlaped) {
             SetMessage("Player "+currentPlayer + " Get Extra Move");
             DiceHandler.instance.CanClickable = true;
+            if (isComputer && currentPlayer == 2) {
+                DiceHandler.instance.OnClickByComputer();
+            }
         }else {
             CallbackDice();
         }
@@ -590,8 +593,8 @@ public class GameManagerOffline : MonoBehaviour {
             case 4:
                 NplayBoard_4.SetActive(true);
                 winner_LC_4[1].text = "Player "+firstWinner;
-                winner_LC_4[2].text = "Player"+secondWinner;
-                winner_LC_4[3].text = "Player"+thirdwinner;
+                winner_LC_4[2].text = "Player "+secondWinner;
+                winner_LC_4[3].text = "Player "+thirdwinner;
                 break;
 
         }

@@ -86,11 +86,11 @@ public class JFacebook : MonoBehaviour
     public bool isAlreadyConnected()
     {
 
-        return true;
+        return FB.IsLoggedIn;
     }
     public void SignOut()
     {
-
+        FB.LogOut();
     }
     void AuthCallback(ILoginResult result)
     {

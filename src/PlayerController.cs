@@ -39,7 +39,7 @@ public class PlayerController : MonoBehaviour
 	{
 		_turncallbackLink="http://www.ludo-server.example/mobilegames/ludolive/piececallbacklink"+listNo+".php";
 		WWWForm form = new WWWForm ();		
-		form.AddField ("opponentUserPost", GameManagerOnline.instance.GetOpponentEmail ());
+		form.AddField ("opponentUserPost", GameData.GetOpponentEmail ());
 		form.AddField ("piecePost", "p"+listNo+"");
 		
 		WWW www = new WWW (_turncallbackLink,form);
@@ -71,7 +71,7 @@ public class PlayerController : MonoBehaviour
 	{
 		_piececallbackUpdateLink="http://www.ludo-server.example/mobilegames/ludolive/piececallbackUpdatelink"+listNo+".php";
 		WWWForm form = new WWWForm ();		
-		form.AddField ("myPost", GameManagerOnline.instance.GetEmail ());
+		form.AddField ("myPost", GameData.GetEmail ());
 		form.AddField ("piecePost", "p"+listNo+"");
 		form.AddField ("callbackPost", st);
 		
@@ -92,11 +92,11 @@ public class PlayerController : MonoBehaviour
 		if (isMovingOpponent)
 						return;
 		string data=st;
-		string dataPType=GameManagerOnline.GetDataValue(data, "ptype|");
-		string dataPosiX=GameManagerOnline.GetDataValue(data, "PositionX|") ;
-		string dataPosiY=GameManagerOnline.GetDataValue(data, "PositionY|" );
-		string dataPosiZ=GameManagerOnline.GetDataValue(data, "PositionZ|");
-		string dataRoot=GameManagerOnline.GetDataValue(data, "Root|");
+		string dataPType=GameData.GetDataValue(data, "ptype|");
+		string dataPosiX=GameData.GetDataValue(data, "PositionX|") ;
+		string dataPosiY=GameData.GetDataValue(data, "PositionY|" );
+		string dataPosiZ=GameData.GetDataValue(data, "PositionZ|");
+		string dataRoot=GameData.GetDataValue(data, "Root|");
 		int root;
 		float posX, posY, posZ;
 		if (!int.TryParse(dataRoot, out root) || root < 0 || root > maxMove)

@@ -6,7 +6,6 @@ public class PlayerManager : MonoBehaviour {
 	public static PlayerManager instance;
 
 	private string email;
-	private string opponentEmail;
 	private string status;
 	public int playerNo;
 
@@ -570,6 +569,7 @@ public class PlayerManager : MonoBehaviour {
 			countConnectError =0;
 		}	
 		isAlreadyStarted =true;
+		StartCoroutine(GetMsgCallBack());
 		UpdateMsgCallBackSelf("StartGame|"+GameData.GetName());
 		yield return new WaitForSeconds(0.5f);
 		UpdateMsgCallBackSelf("StarProgress|"+GameData.GetStarProgress());
@@ -580,7 +580,7 @@ public class PlayerManager : MonoBehaviour {
 	#region CallBack
 	IEnumerator GetMsgCallBack(){
 		WWWForm form = new WWWForm();
-		form.AddField("opponentUserPost", opponentEmail);
+		form.AddField("opponentUserPost", GameData.GetOpponentEmail());
 		
 		WWW www = new WWW(_msgcallbackLink, form);
 		yield return www;
@@ -669,7 +669,7 @@ public class PlayerManager : MonoBehaviour {
 		yield return new WaitForSeconds(0);
 
 		WWWForm form = new WWWForm();
-		form.AddField("  myPost", email);	
+		form.AddField("myPost", email);	
 		WWW www = new WWW(_resetallfieldsLink, form);
 
 		yield return www;

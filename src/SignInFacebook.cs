@@ -46,6 +46,7 @@ public class SignInFacebook : MonoBehaviour
             jFacebook = FindObjectOfType<JFacebook>();
         }
         jFacebook.SignOut();
+        ChangeTextureTo(0);
     }
 
     void MakeSignIn()
@@ -54,6 +55,7 @@ public class SignInFacebook : MonoBehaviour
         {
             jFacebook = FindObjectOfType<JFacebook>();
         }
+        jFacebook.SignIn();
     }
 
     public void ChangeTextureTo(int val)

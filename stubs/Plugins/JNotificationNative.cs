@@ -1,0 +1,25 @@
+// Stand-in for the Android toast and local-notification plug-in (JNotificationNative).
+using UnityEngine;
+
+public class JNotificationNative : MonoBehaviour
+{
+    public static JNotificationNative instance;
+
+    public bool isNotificationSet;
+
+    void Awake()
+    {
+        instance = this;
+    }
+
+    public void ToastMsg(string msg)
+    {
+        ConsolePlayer.Print("Toast: " + msg);
+    }
+
+    public void SetLocalNotification()
+    {
+        isNotificationSet = true;
+        Debug.Log("Local notification set: a reminder to come back and play");
+    }
+}
