@@ -69,7 +69,7 @@ public static partial class Scenes
 		title.transform.localPosition = new Vector3(0.5f, 0.95f, 0);
 		title.AddComponent<GUIText>().text = "LUDO";
 		title.AddComponent<SelfGuitTextSizer>().sizeVal = 24;
-		GameObject logo = GuiTex("Logo", null, 0.35f, 0.88f, new Rect(0, 0, 200, 100)).gameObject;
+		GameObject logo = GuiTex("Logo", null, 0.35f, 0.88f, new Rect(0, 0, 64, 64)).gameObject;
 		logo.AddComponent<SelfTextureSizers>().sizeS = new Vector2(200, 100);
 	}
 

@@ -26,7 +26,7 @@ public class JGoogleDll : MonoBehaviour
             Debug.Log("AdMob: no interstitial loaded");
             return;
         }
-        isInterstitialLoaded = false;
+        // Like the plug-in, the next interstitial is loaded when this one is closed.
         interstitialsShown++;
         ConsolePlayer.Print("AdMob: interstitial ad shown");
     }

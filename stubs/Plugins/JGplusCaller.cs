@@ -4,15 +4,18 @@ using UnityEngine;
 
 public class JGplusCaller : MonoBehaviour
 {
-    public string state = "Hide";
-    public bool isCreated;
+    // The device has one native button: every caller shows and hides the one a caller created.
+    static JGplusCaller creator;
+    static string sharedState = "Hide";
+    public string state { get { return creator ? sharedState : "Hide"; } set { sharedState = value; } }
+    public bool isCreated { get { return creator; } }
     public int x, y;
 
     int defaultX, defaultY;
 
     public void CreateGPlusButton(int x, int y)
     {
-        isCreated = true;
+        creator = this;
         defaultX = this.x = x;
         defaultY = this.y = y;
         state = "Show";

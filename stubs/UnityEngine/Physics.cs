@@ -87,7 +87,8 @@ namespace UnityEngine
 				Vector3 min, max;
 				c.Bounds(out min, out max);
 				if (p.x < min.x || p.x > max.x || p.z < min.z || p.z > max.z || max.y > p.y + 0.01f || max.y < top) continue;
-				if (p.y - half <= max.y + 0.001f) { ground = c; top = max.y; }
+				// A rolling body whose corner lifts it a little stays on the ground.
+				if (p.y - half <= max.y + 0.4f) { ground = c; top = max.y; }
 			}
 			Vector3 roll = Vector3.zero;
 			if (ground) {
