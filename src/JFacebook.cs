@@ -250,11 +250,13 @@ public class JFacebook : MonoBehaviour
         {
             // Print post identifier of the shared content
             Debug.Log(result.PostId);
+            JNotificationNative.instance.ToastMsg("Successfully Shared");
         }
         else
         {
             // Share succeeded without postID
             Debug.Log("ShareLink success!");
+            JNotificationNative.instance.ToastMsg("Successfully Shared");
         }
     }
 }

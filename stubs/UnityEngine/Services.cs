@@ -116,6 +116,8 @@ namespace UnityEngine
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		internal static readonly List<WWW> pending = new List<WWW>();
+		// Requests are answered one after another, in the order they were made.
+		static Task queue = Task.CompletedTask;
 		readonly Task task;
 		public string text = string.Empty;
 		public byte[] bytes = new byte[0];
@@ -134,12 +136,13 @@ namespace UnityEngine
 				return;
 			}
 			if (!string.IsNullOrEmpty(server)) target = new Uri(server.TrimEnd('/') + target.PathAndQuery);
-			task = Fetch(target, form);
+			task = queue = Fetch(target, form, queue);
 			pending.Add(this);
 		}
 
-		async Task Fetch(Uri target, WWWForm form)
+		async Task Fetch(Uri target, WWWForm form, Task before)
 		{
+			await before;
 			try {
 				HttpResponseMessage response = form == null
 					? await client.GetAsync(target)

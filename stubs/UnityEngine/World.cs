@@ -54,6 +54,7 @@ namespace UnityEngine
 			doomed.Clear();
 			Time.time = Time.unscaledTime = 0;
 			Time.timeScale = 1;
+			AudioListener.volume = 1;
 			Input.Clear();
 			Physics.Clear();
 			WWW.pending.Clear();

@@ -3,8 +3,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -21,13 +19,7 @@ public abstract class GameTest : IDisposable
 	protected void Launch(bool withServer = false, string account = null)
 	{
 		Environment.SetEnvironmentVariable("GAME_DATA", Directory.CreateTempSubdirectory("game").FullName);
-		if (withServer) {
-			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-			probe.Stop();
-			server = Server.Start(port);
-		}
+		if (withServer) server = Server.Start(0);
 		Environment.SetEnvironmentVariable("WWW_SERVER", withServer ? "http://127.0.0.1:" + server.Port : null);
 		Environment.SetEnvironmentVariable("GAME_ACCOUNT_EMAIL", account == null ? null : account + "@mail.example");
 		Environment.SetEnvironmentVariable("GAME_ACCOUNT_NAME", account);
@@ -64,6 +56,32 @@ public abstract class GameTest : IDisposable
 	{
 		for (int n = (int)(seconds * 60); n > 0 && !done(); n--) ConsolePlayer.Frame();
 		return done();
+	}
+
+	// Puts a token on its seat's square root, as if it had walked there.
+	protected static void Place(PlayerController token, int root)
+	{
+		PlayerRoot board = Find<PlayerRoot>();
+		GameObject[][] paths = { null, board.p1root, board.p2root, board.p3root, board.p4root };
+		token.currentRootVal = root;
+		token.currentStepN = paths[token.nPlayer][root].name;
+	}
+
+	protected static PlayerController Token(int seat, int no)
+	{
+		return UnityEngine.Object.FindObjectsOfType<PlayerController>().First(p => p.nPlayer == seat && p.listNo == no);
+	}
+
+	// Throws the die so that it lands showing value, and lets it report.
+	protected static void Throw(int value)
+	{
+		Transform die = DiceHandler.instance.transform;
+		Transform face = UnityEngine.Object.FindObjectsOfType<DicePoints>().First(d => d.dicePoint == value).transform;
+		for (int turn = 0; face.position.y > die.position.y - 0.4f; turn++)
+			die.eulerAngles = new Vector3(turn % 4 * 90, 0, turn / 4 * 90);
+		typeof(DiceHandler).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(DiceHandler.instance, new object[] { Vector2.zero });
+		Wait(1.5f);
+		Assert.Equal(value, DiceHandler.dicePoint);
 	}
 
 	protected static T Get<T>(object target, string field)

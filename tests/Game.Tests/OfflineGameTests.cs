@@ -20,7 +20,6 @@ public class OfflineGameTests : GameTest
 	}
 
 	int Turn { get { return Get<int>(manager, "currentPlayer"); } }
-	static PlayerController Token(int seat, int no) { return Object.FindObjectsOfType<PlayerController>().First(p => p.nPlayer == seat && p.listNo == no); }
 
 	// Throws by swipes (the computer throws by itself), picking a token when asked, until the
 	// level-completed page shows.
@@ -37,26 +36,10 @@ public class OfflineGameTests : GameTest
 		}, seconds), "the game ends");
 	}
 
-	// The seat to move throws the die, which lands showing value.
 	void Roll(int seat, int value)
 	{
 		Set(manager, "currentPlayer", seat);
-		Transform die = DiceHandler.instance.transform;
-		Transform face = Object.FindObjectsOfType<DicePoints>().First(d => d.dicePoint == value).transform;
-		for (int turn = 0; face.position.y > die.position.y - 0.4f; turn++)
-			die.eulerAngles = new Vector3(turn % 4 * 90, 0, turn / 4 * 90);
-		typeof(DiceHandler).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-			.Invoke(DiceHandler.instance, new object[] { Vector2.zero });
-		Wait(1.5f);
-		Assert.Equal(value, DiceHandler.dicePoint);
-	}
-
-	static void Place(PlayerController token, int root)
-	{
-		PlayerRoot board = Find<PlayerRoot>();
-		GameObject[][] paths = { null, board.p1root, board.p2root, board.p3root, board.p4root };
-		token.currentRootVal = root;
-		token.currentStepN = paths[token.nPlayer][root].name;
+		Throw(value);
 	}
 
 	[Fact]

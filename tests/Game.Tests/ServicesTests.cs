@@ -61,7 +61,7 @@ public class ServicesTests : GameTest
 		ToMenu(true, "ann");
 		Tap("FacebookShare");
 		Assert.True(Logged("Facebook: shared https://play.google.com/store/apps/details?id=example.ludolive"));
-		Assert.True(Logged("_1"), "the share callback logs the post id");
+		Assert.True(Logged("Toast: Successfully Shared"));
 		Tap("Invite");
 		Assert.True(Logged("Toast: Successfully Invited"));
 		Tap("Gifts");
