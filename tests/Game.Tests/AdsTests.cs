@@ -27,23 +27,6 @@ public class AdsTests : GameTest
 		Wait(5);
 	}
 
-	// From the menu, a local game of two with one token each: seat 1, a square from home, throws a 1 and wins.
-	static void WinALevel()
-	{
-		if (Scene != "Menu") { SceneManager.LoadScene("Menu"); Wait(0.1f); }
-		Tap("Tokens1");
-		Tap("Local2Players");
-		Wait(1.5f);
-		GameManagerOffline manager = GameManagerOffline.instance;
-		PlayerController token = UnityEngine.Object.FindObjectsOfType<PlayerController>().First(p => p.nPlayer == 1);
-		token.currentRootVal = 56;
-		token.currentStepN = Find<PlayerRoot>().p1root[56].name;
-		Set(manager, "currentPlayer", 1);
-		manager.ApplyMoveToPlayer(1);
-		Wait(2);
-		Assert.True(manager.levelcompleted_Page.activeSelf);
-	}
-
 	static JAdController Ads { get { return JAdController.instance; } }
 
 	[Fact]
@@ -101,9 +84,6 @@ public class AdsTests : GameTest
 	public void ThePurchaseCallbackRecordsNoAds()
 	{
 		ToMenu(true);
-		Tap("RemoveAds");
-		Assert.True(Logged("Billing: \"noadspack\" not paid"));
-		Assert.False(JAdController.isNoAdsPurchased());
 		JInApp.instance.OnCallBackPurchased(1);
 		Assert.True(JAdController.isNoAdsPurchased());
 		Assert.Contains("NoAds=1", File.ReadAllText(Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt")));

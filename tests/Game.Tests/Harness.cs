@@ -84,6 +84,23 @@ public abstract class GameTest : IDisposable
 		Assert.Equal(value, DiceHandler.dicePoint);
 	}
 
+	// From the menu, a local game of two with one token each that seat 1 wins with a throw of 1,
+	// and the level-completed page's staggered ad, score and achievement calls.
+	protected static void WinALevel()
+	{
+		if (Scene != "Menu") {
+			SceneManager.LoadScene("Menu");
+			Wait(0.1f);
+		}
+		Tap("Tokens1");
+		Tap("Local2Players");
+		Wait(1.5f);
+		Place(Token(1, 1), 56);
+		Throw(1);
+		Wait(1.5f);
+		Assert.True(GameManagerOffline.instance.levelcompleted_Page.activeSelf);
+	}
+
 	protected static T Get<T>(object target, string field)
 	{
 		return (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);

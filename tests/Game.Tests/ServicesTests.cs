@@ -73,34 +73,18 @@ public class ServicesTests : GameTest
 	{
 		ToMenu(true, "ann");
 		GameData.SetStarProgress(7);
-		Tap("Tokens1");
-		Tap("Local2Players");
-		Wait(1.5f);
-		PlayerController token = UnityEngine.Object.FindObjectsOfType<PlayerController>().First(p => p.nPlayer == 1);
-		token.currentRootVal = 56;
-		token.currentStepN = Find<PlayerRoot>().p1root[56].name;
-		DiceHandler.dicePoint = 1;
-		GameManagerOffline.instance.ApplyMoveToPlayer(1);
-		Wait(2.5f);
-		Assert.True(GameManagerOffline.instance.levelcompleted_Page.activeSelf);
+		WinALevel();
 		Assert.Equal(1, Count("Google Play Games: achievement unlocked: achievement_level_completed"));
 		Assert.True(Logged("Google Play Games: score 7 submitted"));
 	}
 
 	[Fact]
-	public void RemoveAdsAsksBillingForTheNoAdsPack()
+	public void RemoveAdsAsksBillingAndTheUnpaidPurchaseLeavesTheAdsOn()
 	{
 		ToMenu();
 		Tap("RemoveAds");
 		Assert.True(Logged("Billing: purchase of \"noadspack\" requested"));
 		Assert.True(Logged("Billing: \"noadspack\" not paid"));
-	}
-
-	[Fact]
-	public void AnUnpaidPurchaseLeavesTheAdsOn()
-	{
-		ToMenu();
-		Tap("RemoveAds");
 		PauseAfterAdTime();
 		Assert.False(JAdController.isNoAdsPurchased());
 		Assert.True(Logged("AdMob: interstitial ad shown"));
