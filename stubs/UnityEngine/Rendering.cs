@@ -64,7 +64,6 @@ namespace UnityEngine
 	{
 		Material[] shared = new Material[0];
 		public Material[] materials { get { return (Material[])shared.Clone(); } set { shared = (Material[])value.Clone(); } }
-		public Material material { get { return shared.FirstOrDefault(); } }
 	}
 
 	public class Camera : Behaviour
