@@ -1,10 +1,9 @@
-// Stand-in for the Chartboost plug-in (ChartboostExample): an interstitial that is cached, then shown once.
+// Stand-in for the Chartboost plug-in (ChartboostExample): an interstitial that is cached before it shows.
 using UnityEngine;
 
 public class ChartboostExample : MonoBehaviour
 {
-    public bool isCached;
-    public int adsShown;
+    bool isCached;
 
     public void CacheChartBoost()
     {
@@ -23,8 +22,7 @@ public class ChartboostExample : MonoBehaviour
             Debug.Log("Chartboost: no interstitial cached");
             return;
         }
-        isCached = false;
-        adsShown++;
+        // Like the plug-in, the next interstitial is cached when this one is closed.
         ConsolePlayer.Print("Chartboost: interstitial ad shown");
     }
 }

@@ -4,18 +4,13 @@ using UnityEngine;
 
 public static class GameBillingManagerExample
 {
-    public static bool isInitialized;
-    public static string lastProduct;
-
     public static void init()
     {
-        isInitialized = true;
         Debug.Log("Billing: connected to Google Play billing");
     }
 
     public static void purchase(string product)
     {
-        lastProduct = product;
         ConsolePlayer.Print("Billing: purchase of \"" + product + "\" requested");
         ConsolePlayer.Print("Billing: \"" + product + "\" not paid");
     }

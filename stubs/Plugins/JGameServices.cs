@@ -7,12 +7,11 @@ public class JGameServices : MonoBehaviour
 {
     public static JGameServices instance;
 
-    public string achievementId = "achievement_level_completed";
-    public string leaderboardId = "leaderboard_stars";
+    const string achievementId = "achievement_level_completed";
+    const string leaderboardId = "leaderboard_stars";
 
     public List<string> unlockedAchievements = new List<string>();
     public int lastScore;
-    public int scoresSubmitted;
 
     bool isSignedIn;
     string email = string.Empty;
@@ -99,7 +98,6 @@ public class JGameServices : MonoBehaviour
             return;
         }
         lastScore = score;
-        scoresSubmitted++;
         ConsolePlayer.Print("Google Play Games: score " + score + " submitted to " + leaderboardId);
     }
 }

@@ -3,8 +3,6 @@ using UnityEngine;
 
 public class JGoogleAnalytics : MonoBehaviour
 {
-    public int hitsSent;
-
     public void SendView(string screen)
     {
         Hit("view \"" + screen + "\"");
@@ -22,7 +20,6 @@ public class JGoogleAnalytics : MonoBehaviour
 
     void Hit(string what)
     {
-        hitsSent++;
         Debug.Log("Analytics: " + what);
     }
 }

@@ -4,9 +4,8 @@ using UnityEngine;
 
 public class JGoogleDll : MonoBehaviour
 {
-    public bool isInterstitialLoaded;
-    public int interstitialsShown;
-    public bool isBannerCreated;
+    bool isInterstitialLoaded;
+    bool isBannerCreated;
     public bool isBannerVisible;
 
     public void LoadInterstitialAd()
@@ -27,7 +26,6 @@ public class JGoogleDll : MonoBehaviour
             return;
         }
         // Like the plug-in, the next interstitial is loaded when this one is closed.
-        interstitialsShown++;
         ConsolePlayer.Print("AdMob: interstitial ad shown");
     }
 

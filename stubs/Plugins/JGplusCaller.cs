@@ -7,9 +7,9 @@ public class JGplusCaller : MonoBehaviour
     // The device has one native button: every caller shows and hides the one a caller created.
     static JGplusCaller creator;
     static string sharedState = "Hide";
-    public string state { get { return creator ? sharedState : "Hide"; } set { sharedState = value; } }
-    public bool isCreated { get { return creator; } }
-    public int x, y;
+    public string state { get { return creator ? sharedState : "Hide"; } }
+    bool isCreated { get { return creator; } }
+    int x, y;
 
     int defaultX, defaultY;
 
@@ -18,13 +18,13 @@ public class JGplusCaller : MonoBehaviour
         creator = this;
         defaultX = this.x = x;
         defaultY = this.y = y;
-        state = "Show";
+        sharedState = "Show";
         ConsolePlayer.Print("Google+ button shown at " + x + "," + y);
     }
 
     public void ShoweButtons()
     {
-        state = "Show";
+        sharedState = "Show";
         if (isCreated)
         {
             ConsolePlayer.Print("Google+ button shown");
@@ -33,7 +33,7 @@ public class JGplusCaller : MonoBehaviour
 
     public void HideButtons()
     {
-        state = "Hide";
+        sharedState = "Hide";
         if (isCreated)
         {
             ConsolePlayer.Print("Google+ button hidden");

@@ -5,8 +5,6 @@ public class JNotificationNative : MonoBehaviour
 {
     public static JNotificationNative instance;
 
-    public bool isNotificationSet;
-
     void Awake()
     {
         instance = this;
@@ -19,7 +17,6 @@ public class JNotificationNative : MonoBehaviour
 
     public void SetLocalNotification()
     {
-        isNotificationSet = true;
         Debug.Log("Local notification set: a reminder to come back and play");
     }
 }

@@ -3,11 +3,8 @@ using UnityEngine;
 
 public class PushNotificationsAndroid : MonoBehaviour
 {
-    public bool isRegistered;
-
     void Start()
     {
-        isRegistered = true;
         Debug.Log("Pushwoosh: registered for push notifications");
     }
 }

@@ -6,13 +6,12 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
+    // Every ease runs linearly here.
     public enum EaseType
     {
         linear,
         spring,
-        easeInSine,
-        easeOutSine,
-        easeInOutSine
+        easeInSine
     }
 
     // One running tween of a kind (move or scale) on this object.
@@ -25,7 +24,6 @@ public class iTween : MonoBehaviour
         public float duration;
         public Vector3 from, to;
         public bool isLocal;
-        public EaseType ease;
     }
 
     Tween move;
@@ -35,10 +33,6 @@ public class iTween : MonoBehaviour
     public static Hashtable Hash(params object[] args)
     {
         Hashtable table = new Hashtable();
-        if (args.Length % 2 != 0)
-        {
-            Debug.Log("iTween.Hash: odd number of arguments, the last one is ignored");
-        }
         for (int i = 0; i + 1 < args.Length; i += 2)
         {
             table[args[i]] = args[i + 1];
@@ -72,7 +66,6 @@ public class iTween : MonoBehaviour
         tween.args = args;
         tween.delay = Number(Get(args, "delay"), 0);
         tween.isLocal = Get(args, "islocal") != null && Convert.ToBoolean(Get(args, "islocal"), CultureInfo.InvariantCulture);
-        tween.ease = Ease(Get(args, "easetype"));
         return tween;
     }
 
@@ -120,12 +113,7 @@ public class iTween : MonoBehaviour
         }
         tween.elapsed += dt;
         float t = tween.duration > 0 ? Math.Min(1f, tween.elapsed / tween.duration) : 1f;
-        float k = Eased(tween.ease, t);
-        Vector3 now = new Vector3(
-            tween.from.x + (tween.to.x - tween.from.x) * k,
-            tween.from.y + (tween.to.y - tween.from.y) * k,
-            tween.from.z + (tween.to.z - tween.from.z) * k);
-        Set(tween, isMove, t >= 1f ? tween.to : now);
+        Set(tween, isMove, tween.from + (tween.to - tween.from) * t);
         return t >= 1f;
     }
 
@@ -149,8 +137,7 @@ public class iTween : MonoBehaviour
         object speed = Get(tween.args, "speed");
         if (speed != null)
         {
-            float dx = tween.to.x - tween.from.x, dy = tween.to.y - tween.from.y, dz = tween.to.z - tween.from.z;
-            float distance = (float)Math.Sqrt(dx * dx + dy * dy + dz * dz);
+            float distance = (tween.to - tween.from).magnitude;
             float unitsPerSecond = Number(speed, 0);
             tween.duration = unitsPerSecond > 0 ? distance / unitsPerSecond : 0;
         }
@@ -213,35 +200,5 @@ public class iTween : MonoBehaviour
             return fallback;
         }
         return Convert.ToSingle(value, CultureInfo.InvariantCulture);
-    }
-
-    static EaseType Ease(object value)
-    {
-        if (value is EaseType)
-        {
-            return (EaseType)value;
-        }
-        EaseType ease;
-        if (value != null && Enum.TryParse(value.ToString(), true, out ease))
-        {
-            return ease;
-        }
-        return EaseType.linear;
-    }
-
-    // Sine easings have their shape; the others run linearly.
-    static float Eased(EaseType ease, float t)
-    {
-        switch (ease)
-        {
-            case EaseType.easeInSine:
-                return 1f - (float)Math.Cos(t * Math.PI / 2);
-            case EaseType.easeOutSine:
-                return (float)Math.Sin(t * Math.PI / 2);
-            case EaseType.easeInOutSine:
-                return (1f - (float)Math.Cos(t * Math.PI)) / 2;
-            default:
-                return t;
-        }
     }
 }

@@ -4,8 +4,6 @@ namespace UnityEngine.Advertisements
 {
     public static class Advertisement
     {
-        public static int adsShown;
-
         public static bool IsReady()
         {
             return true;
@@ -13,7 +11,6 @@ namespace UnityEngine.Advertisements
 
         public static void Show()
         {
-            adsShown++;
             ConsolePlayer.Print("Unity Ads: video ad shown");
         }
     }

@@ -80,8 +80,9 @@ public abstract class GameTest : IDisposable
 		for (int turn = 0; face.position.y > die.position.y - 0.4f; turn++)
 			die.eulerAngles = new Vector3(turn % 4 * 90, 0, turn / 4 * 90);
 		typeof(DiceHandler).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(DiceHandler.instance, new object[] { Vector2.zero });
-		Wait(1.5f);
+		Wait(0.3f);
 		Assert.Equal(value, DiceHandler.dicePoint);
+		Wait(1.2f);
 	}
 
 	// From the menu, a local game of two with one token each that seat 1 wins with a throw of 1,
