@@ -193,4 +193,17 @@ public class OfflineGameTests : GameTest
 		Assert.Equal("Player 2", Text("Winner3_1"));
 		Assert.Equal("Player 3", Text("Winner3_2"));
 	}
+
+	[Fact]
+	public void FourPlayersEndAfterThirdPlaceWithEveryPlaceNamed()
+	{
+		StartGame(4, 1);
+		for (int seat = 1; seat <= 3; seat++) {
+			Assert.False(manager.levelcompleted_Page.activeSelf);
+			Place(Token(seat, 1), 56);
+			Roll(seat, 1);
+		}
+		Assert.True(manager.levelcompleted_Page.activeSelf);
+		Assert.Equal(new[] { "Player 1", "Player 2", "Player 3" }, new[] { Text("Winner4_1"), Text("Winner4_2"), Text("Winner4_3") });
+	}
 }
