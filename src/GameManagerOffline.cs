@@ -199,6 +199,12 @@ public class GameManagerOffline : MonoBehaviour {
     /// becomes 0, then the increment makes it 1.
     /// </summary>
     public void CallbackDice() {
+        // Once the level is completed no turn follows, only the last move's percentage; with
+        // every seat placed, the skipping below would never end.
+        if (isCompleted) {
+            UpdatePlayerPercentage();
+            return;
+        }
         if (currentPlayer >= GameData.GetNPlayer()) {
             if (DiceHandler.dicePoint != 6) {
                 // Against the computer GetNPlayer() is 1, so this wraps only after seat 2 (the

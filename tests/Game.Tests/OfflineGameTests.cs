@@ -80,7 +80,7 @@ public class OfflineGameTests : GameTest
 	}
 
 	[Fact]
-	public void HomeTakesAnExactRoll()
+	public void HomeTakesAnExactRollAndEndsTheMatch()
 	{
 		StartGame(2, 1);
 		Place(Token(1, 1), 55);
@@ -90,6 +90,8 @@ public class OfflineGameTests : GameTest
 		Assert.Equal(57, Token(1, 1).currentRootVal);
 		Assert.Equal("1", Text("P1MedalText"));
 		Assert.Equal("Player 1 Win", Text("Winner2_1"));
+		Assert.Equal("Level COmpleted", manager.messageBoxText.text);
+		Assert.False(DiceHandler.instance.CanClickable);
 	}
 
 	[Fact]
