@@ -111,7 +111,7 @@ public class Server
 		}
 	}
 
-	// The query and the form post, keys trimmed (PHP drops the leading spaces of a field name too).
+	// The fields of the query and of the form post.
 	static Dictionary<string, string> ReadFields(HttpListenerRequest request)
 	{
 		Dictionary<string, string> fields = new Dictionary<string, string>();
