@@ -70,7 +70,7 @@ namespace UnityEngine
 		{
 			if (active == value) return;
 			active = value;
-			if (value) World.AwakeTree(this);
+			if (value) World.AwakeActive();
 		}
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
@@ -192,7 +192,7 @@ namespace UnityEngine
 				Vector3 ps = p == null ? Vector3.one : p.lossyScale;
 				localScale = new Vector3(scale.x / ps.x, scale.y / ps.y, scale.z / ps.z);
 			}
-			if (p != null && gameObject.activeInHierarchy) World.AwakeTree(gameObject);
+			if (p != null && gameObject.activeInHierarchy) World.AwakeActive();
 		}
 
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }

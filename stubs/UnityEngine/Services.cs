@@ -120,7 +120,6 @@ namespace UnityEngine
 		static Task queue = Task.CompletedTask;
 		readonly Task task;
 		public string text = string.Empty;
-		public byte[] bytes = new byte[0];
 		public string error;
 		public string url;
 
@@ -147,7 +146,7 @@ namespace UnityEngine
 				HttpResponseMessage response = form == null
 					? await client.GetAsync(target)
 					: await client.PostAsync(target, new FormUrlEncodedContent(form.fields));
-				bytes = await response.Content.ReadAsByteArrayAsync();
+				byte[] bytes = await response.Content.ReadAsByteArrayAsync();
 				if (response.IsSuccessStatusCode) text = System.Text.Encoding.UTF8.GetString(bytes);
 				else error = (int)response.StatusCode + " " + response.ReasonPhrase;
 			} catch (Exception e) {

@@ -38,8 +38,8 @@ namespace UnityEngine
 			b.Call("Awake");
 		}
 
-		// Wakes every behaviour in the object's tree that is now active, in creation order.
-		internal static void AwakeTree(GameObject go)
+		// Wakes every behaviour that is now active and not yet awake, in creation order.
+		internal static void AwakeActive()
 		{
 			if (building) return;
 			foreach (MonoBehaviour b in behaviours.ToList())
@@ -72,7 +72,7 @@ namespace UnityEngine
 			sceneName = name;
 			building = true;
 			try { build(); } finally { building = false; }
-			AwakeTree(null);
+			AwakeActive();
 		}
 
 		internal static void Frame()
@@ -148,7 +148,7 @@ namespace UnityEngine
 			foreach (KeyValuePair<Object, Object> pair in map)
 				if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, map);
 			building = wasBuilding;
-			AwakeTree(copy);
+			AwakeActive();
 			return copy;
 		}
 
