@@ -78,6 +78,7 @@ public class EarningHandler : MonoBehaviour {
         }
         else
         {
+            isUserFound = false;
             Debug.Log("User not found");
         }
     }

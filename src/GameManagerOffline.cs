@@ -17,7 +17,7 @@ public class GameManagerOffline : MonoBehaviour {
     public GameObject[] playOn;
     public GameObject nplayer_root;
     public Camera diceCam;
-    public bool appliedMove;
+    public bool appliedMove = true;
     public Text p1Percent, p2Percent, p3Percent, p4Percent;
     private List<PlayerController> p1, p2, p3, p4;
     private PlayerController[] allPoints;
@@ -195,7 +195,7 @@ public class GameManagerOffline : MonoBehaviour {
     }
     /// <summary>
     /// Advances the turn after a move, a blocked roll or a timeout. A roll of 6 keeps the same
-    /// player. Otherwise the number wraps from the last seat back to 1. Example with 3 players: 3
+    /// player, unless that roll placed them. Otherwise the number wraps from the last seat back to 1. Example with 3 players: 3
     /// becomes 0, then the increment makes it 1.
     /// </summary>
     public void CallbackDice() {
@@ -206,7 +206,7 @@ public class GameManagerOffline : MonoBehaviour {
             return;
         }
         if (currentPlayer >= GameData.GetNPlayer()) {
-            if (DiceHandler.dicePoint != 6) {
+            if (DiceHandler.dicePoint != 6 || CheckNpIsAlreadyWinner(currentPlayer)) {
                 // Against the computer GetNPlayer() is 1, so this wraps only after seat 2 (the
                 // computer) has played. Seat 1 therefore passes to 2 rather than back to itself.
                 if (isComputer && currentPlayer>=2) {
@@ -216,7 +216,7 @@ public class GameManagerOffline : MonoBehaviour {
                 }
             }
         }
-        if(DiceHandler.dicePoint != 6) {
+        if(DiceHandler.dicePoint != 6 || CheckNpIsAlreadyWinner(currentPlayer)) {
             currentPlayer++;
             SetTimerForPlayer();
             // Placed players are skipped by recursing with no new roll. Winners are stored as
@@ -330,6 +330,7 @@ public class GameManagerOffline : MonoBehaviour {
         if (overlaped) {
             SetMessage("Player "+currentPlayer + " Get Extra Move");
             DiceHandler.instance.CanClickable = true;
+            SetTimerForPlayer();
             if (isComputer && currentPlayer == 2) {
                 DiceHandler.instance.OnClickByComputer();
             }
@@ -373,6 +374,8 @@ public class GameManagerOffline : MonoBehaviour {
         yield return new WaitForSeconds(0.1f);
         SetMessage("Player " + currentPlayer + " run out of time");
         yield return new WaitForSeconds(1f);
+        // An unanswered choice ends with the turn, so no later click moves by this roll.
+        appliedMove = true;
         // A timeout passes the turn like a finished move. If the last roll was a 6, the same
         // player keeps it.
         CallbackDice();

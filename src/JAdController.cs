@@ -181,35 +181,35 @@ public class JAdController : MonoBehaviour
         switch (at)
         {
             case "menu":
-                SendMessage(menu);
+                SendMessage(menu, SendMessageOptions.DontRequireReceiver);
 
                 break;
             case "levelsel":
-                SendMessage(levelsel);
+                SendMessage(levelsel, SendMessageOptions.DontRequireReceiver);
 
                 break;
             case "levelcom":
-                SendMessage(levelcom);
+                SendMessage(levelcom, SendMessageOptions.DontRequireReceiver);
 
                 break;
             case "levelfail":
-                SendMessage(levelfail);
+                SendMessage(levelfail, SendMessageOptions.DontRequireReceiver);
 
                 break;
             case "levelpas":
-                SendMessage(levelpas);
+                SendMessage(levelpas, SendMessageOptions.DontRequireReceiver);
 
                 break;
             case "gamewin":
-                SendMessage(gamewin);
+                SendMessage(gamewin, SendMessageOptions.DontRequireReceiver);
 
                 break;
             case "upgradepage":
-                SendMessage(upgradepage);
+                SendMessage(upgradepage, SendMessageOptions.DontRequireReceiver);
 
                 break;
             case "storepage":
-                SendMessage(storepage);
+                SendMessage(storepage, SendMessageOptions.DontRequireReceiver);
 
                 break;
             case "Null":
@@ -254,6 +254,9 @@ public class JAdController : MonoBehaviour
             case "upgradepage":
                 SendMessage("Show" + upgradepage, SendMessageOptions.DontRequireReceiver);
                 
+                break;
+            case "storepage":
+                SendMessage("Show" + storepage, SendMessageOptions.DontRequireReceiver);
                 break;
 
         }

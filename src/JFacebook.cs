@@ -127,7 +127,15 @@ public class JFacebook : MonoBehaviour
 
         Debug.Log(result.RawResult);
 
-        FBUserDetails = (Dictionary<string, object>)result.ResultDictionary;
+        // A declined permission or a failed request leaves fields out; they read as empty.
+        FBUserDetails = new Dictionary<string, object>(result.ResultDictionary ?? new Dictionary<string, object>());
+        foreach (string field in new[] { "first_name", "last_name", "id", "email" })
+        {
+            if (!FBUserDetails.ContainsKey(field))
+            {
+                FBUserDetails[field] = string.Empty;
+            }
+        }
 
         JNotificationNative.instance.ToastMsg(FBUserDetails["first_name"] + string.Empty);
         Debug.Log("Profile: first name: " + FBUserDetails["first_name"]);
@@ -209,7 +217,8 @@ public class JFacebook : MonoBehaviour
 
         if (!string.IsNullOrEmpty(result.Error))
         {
-            
+            LastResponse = "Error Response:\n" + result.Error;
+            JNotificationNative.instance.ToastMsg(result.Error);
         }
         else if (result.Cancelled)
         {

@@ -19,7 +19,9 @@ public class MoreGameAction : MonoBehaviour {
     public string currentComId;
     string[] gameUrl = new string[7];
     bool isInterNetOn;
-    int sameIdNo;
+    // The tile showing this game itself, which the sixth game replaces; without one, the sixth
+    // tile replaces only itself.
+    int sameIdNo = 5;
     GameObject appTexture1, appTexture2, appTexture3, appTexture4, appTexture5, appTexture6;
     int arrayI;
     public GameObject MoreGameP, CommonOBj;

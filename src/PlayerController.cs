@@ -107,7 +107,7 @@ public class PlayerController : MonoBehaviour
 		//set transform position, scale, root
 		transform.localPosition=new Vector3(posX,posY,posZ);
 
-		if (currentRootVal != 0)
+		if (root != 0)
 				transform.localScale = new Vector3(0.05f,0.05f,0.05f);
 		else
 						transform.localScale = defaultScale;
@@ -173,10 +173,12 @@ public class PlayerController : MonoBehaviour
 		}
 
 		if (CanMoveable (currentMove) == false) {
+			isMovingOpponent = false;
 			return;
 		}
 
 		if (currentRootVal == 0 && currentMove != 6) {
+			isMovingOpponent = false;
 			return;
 		}
 		if (currentRootVal == 0 && currentMove == 6) {

@@ -148,7 +148,7 @@ public class PlayerManager : MonoBehaviour {
 		GameData.SetOpponentName(SetFakeName());
 		GameData.SetNPlayer(1);
 		GameData.SetOnlineType(0);
-		GameData.SetOpponentStarProgress(GameData.GetStarProgress() + Random.Range(-3,3));
+		GameData.SetOpponentStarProgress(GameData.GetStarProgress() + Random.Range(-3,4));
 		RoomMananger.instance.OnConnectedWithOpponent();
 	}
 	#endregion

@@ -64,7 +64,7 @@ public class RoomMananger : MonoBehaviour {
 			{
 				
 					int priceToDec=GameData.GetBetting()-20*i;
-					int priceToInc= GameData.GetBetting()+200*i;
+					int priceToInc= GameData.GetBetting()+20*i;
 				
 					coinsMO[0].text=""+priceToDec;
 					coinsMO[1].text=""+priceToDec;

@@ -78,7 +78,8 @@ public class SubTimer : MonoBehaviour
 						}
 						if(turnTimer.Days>0)
 							return turnTimer.Days + " Days";
-						// Hours are not shown, so 1 h 5 min 3 s reads as "05:03".
+						if(turnTimer.Hours>0)
+							return string.Format("{0:00}:{1:00}:{2:00}",turnTimer.Hours,turnTimer.Minutes,turnTimer.Seconds);
 						return string.Format("{0:00}:{1:00}",turnTimer.Minutes,turnTimer.Seconds);
 				});
 				initialized=true;

@@ -104,6 +104,8 @@ public class OfflineGameTests : GameTest
 		Assert.Equal(0, Token(1, 1).currentRootVal);
 		Assert.Equal("Player 2 Get Extra Move", manager.messageBoxText.text);
 		Assert.Equal(2, Turn);
+		Wait(17);
+		Assert.Equal(1, Turn);
 
 		Place(Token(1, 1), 22);
 		Assert.Equal("SavePoint", Token(1, 1).currentStepN);
@@ -145,6 +147,27 @@ public class OfflineGameTests : GameTest
 	}
 
 	[Fact]
+	public void NoTapMovesATokenBeforeItsThrowNotAtTheStartNorAfterAChoiceRanOutOfTime()
+	{
+		StartGame(2, 2);
+		DiceHandler.dicePoint = 6;
+		Tap("P1T1");
+		Wait(1);
+		Assert.Equal(0, Token(1, 1).currentRootVal);
+		Place(Token(1, 1), 10);
+		Place(Token(1, 2), 20);
+		Roll(1, 3);
+		Assert.Equal("Click to move", manager.messageBoxText.text);
+		Wait(17);
+		Assert.Equal(2, Turn);
+		Roll(2, 1);
+		Assert.Equal(1, Turn);
+		Tap("P1T1");
+		Wait(1);
+		Assert.Equal(10, Token(1, 1).currentRootVal);
+	}
+
+	[Fact]
 	public void PauseFreezesTheTurnTimerAndTheTurnPassesWhenItRunsOut()
 	{
 		StartGame(2, 1);
@@ -177,11 +200,11 @@ public class OfflineGameTests : GameTest
 	}
 
 	[Fact]
-	public void PlacedPlayersAreSkippedAndThreePlayersEndAfterSecondPlace()
+	public void PlacedPlayersAreSkippedEvenAfterASixAndThreePlayersEndAfterSecondPlace()
 	{
 		StartGame(3, 1);
-		Place(Token(2, 1), 55);
-		Roll(2, 2);
+		Place(Token(2, 1), 51);
+		Roll(2, 6);
 		Assert.Equal("1", Text("P2MedalText"));
 		Assert.False(manager.levelcompleted_Page.activeSelf);
 		Assert.Equal(3, Turn);

@@ -1,8 +1,10 @@
 // Sign-in buttons, Facebook, achievements, purchase, rate and share, screenshot share, sound,
 // analytics, earnings and the GUI sizers, as a user meets them on the Menu.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Facebook.Unity;
 using UnityEngine;
 using UnityEngine.UI;
@@ -53,6 +55,11 @@ public class ServicesTests : GameTest
 		Tap("SignInFacebook");
 		Assert.Equal("Ann", Text("PlayerName"));
 		Assert.True(Holds(() => server.Users.TryGetValue("ann@mail.example", out Server.User u) && u.Name == "Ann"));
+
+		// A profile without the email, as when the user declines that permission, still signs in.
+		object profile = typeof(FB).Assembly.GetType("Facebook.Unity.Result").GetMethod("Of").Invoke(null, new object[] { new Dictionary<string, object> { { "first_name", "Bo" }, { "id", "7" } } });
+		typeof(JFacebook).GetMethod("FetchProfileCallback", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(JFacebook.instance, new[] { profile });
+		Assert.Equal("Bo", Text("PlayerName"));
 	}
 
 	[Fact]
