@@ -10,9 +10,10 @@ public class GameData : MonoBehaviour {
 	
 		// Takes the text after the first match of index up to the next '|', e.g. "|A|5|B|6" with
 		// "|A|" gives "5"; with no match it gives "".
-		if (data.IndexOf (index) < 0)
+		int at = data.IndexOf (index);
+		if (at < 0)
 			return string.Empty;
-		string value = data.Substring (data.IndexOf (index) + index.Length);
+		string value = data.Substring (at + index.Length);
 		// The last field has no trailing '|' and runs to the end.
 		if (value.Contains ("|")) {
 			value = value.Remove (value.IndexOf ("|"));

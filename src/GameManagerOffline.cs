@@ -195,8 +195,8 @@ public class GameManagerOffline : MonoBehaviour {
     }
     /// <summary>
     /// Advances the turn after a move, a blocked roll or a timeout. A roll of 6 keeps the same
-    /// player, unless that roll placed them. Otherwise the number wraps from the last seat back to 1. Example with 3 players: 3
-    /// becomes 0, then the increment makes it 1.
+    /// player, unless that roll placed them. Otherwise the number wraps from the last seat back to
+    /// 1. Example with 3 players: 3 becomes 0, then the increment makes it 1.
     /// </summary>
     public void CallbackDice() {
         // Once the level is completed no turn follows, only the last move's percentage; with
@@ -205,8 +205,10 @@ public class GameManagerOffline : MonoBehaviour {
             UpdatePlayerPercentage();
             return;
         }
+        // Decided before the wrap below, which can set currentPlayer to 0.
+        bool passTurn = DiceHandler.dicePoint != 6 || CheckNpIsAlreadyWinner(currentPlayer);
         if (currentPlayer >= GameData.GetNPlayer()) {
-            if (DiceHandler.dicePoint != 6 || CheckNpIsAlreadyWinner(currentPlayer)) {
+            if (passTurn) {
                 // Against the computer GetNPlayer() is 1, so this wraps only after seat 2 (the
                 // computer) has played. Seat 1 therefore passes to 2 rather than back to itself.
                 if (isComputer && currentPlayer>=2) {
@@ -216,7 +218,7 @@ public class GameManagerOffline : MonoBehaviour {
                 }
             }
         }
-        if(DiceHandler.dicePoint != 6 || CheckNpIsAlreadyWinner(currentPlayer)) {
+        if(passTurn) {
             currentPlayer++;
             SetTimerForPlayer();
             // Placed players are skipped by recursing with no new roll. Winners are stored as

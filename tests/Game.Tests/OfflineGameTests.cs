@@ -220,6 +220,17 @@ public class OfflineGameTests : GameTest
 	}
 
 	[Fact]
+	public void TheLastSeatPlacedByASixPassesTheTurnToTheFirst()
+	{
+		StartGame(3, 1);
+		Place(Token(3, 1), 51);
+		Roll(3, 6);
+		Assert.Equal("1", Text("P3MedalText"));
+		Assert.Equal(1, Turn);
+		Assert.Equal("it's  Player 1 turn", manager.messageBoxText.text);
+	}
+
+	[Fact]
 	public void FourPlayersEndAfterThirdPlaceWithEveryPlaceNamed()
 	{
 		StartGame(4, 1);
