@@ -13,7 +13,7 @@ public class BigAd2017 : MonoBehaviour {
 
     [HideInInspector]
     public bool canShow;
-    GUITexture[] moreGamesTextues;
+    GUITexture[] moreGamesTextures;
     public GameObject GuiTextuerHolder;
     public List<MoreGameClass> moreGamesList;
     private string url = "https://galrotor.example/mobilegames/datagames/ludolive.xml";
@@ -68,7 +68,7 @@ public class BigAd2017 : MonoBehaviour {
             if (canclickable_ == "1") {
                 canclickable = true;
             } 
-            moreGamesTextues = new GUITexture[maxCount];
+            moreGamesTextures = new GUITexture[maxCount];
             // Slot 0 is never filled, so noOfBigAd N yields N - 1 ads, read from attributes
             // appId1/comId1 onward.
             for (int i = 1; i < maxCount; i++)
@@ -83,17 +83,17 @@ public class BigAd2017 : MonoBehaviour {
                 string marketUrl = market_Link + comId + gamid;
 
                 GameObject newMoreGui = Instantiate(GuiTextuerHolder);
-                moreGamesTextues[i] = newMoreGui.GetComponent<GUITexture>();
+                moreGamesTextures[i] = newMoreGui.GetComponent<GUITexture>();
                 newMoreGui.transform.parent = GuiTextuerHolder.transform.parent.transform;
                 // Waiting here loads images one at a time; a failed download leaves the texture
                 // null and AddImages gives that slot no sprite.
-                yield return StartCoroutine(LoadTexture(moreGamesTextues[i], images_Link + gamid + "BigAd" + playMod + ".jpg"));
+                yield return StartCoroutine(LoadTexture(moreGamesTextures[i], images_Link + gamid + "BigAd" + playMod + ".jpg"));
                 MoreGameClass mg = new MoreGameClass
                 {
                     comId = comId,
                     gameId = gamid,
                     marketUrl = marketUrl,
-                    texture = moreGamesTextues[i].texture as Texture2D
+                    texture = moreGamesTextures[i].texture as Texture2D
                 }; 
                  
                 moreGamesList.Add(mg);
@@ -127,8 +127,8 @@ public class BigAd2017 : MonoBehaviour {
             allAdsPic[i] = adsObj;
             Sprite newsprite = null;
             // canShow becomes true once any picture has loaded.
-            if (moreGamesTextues[i].texture) {
-                ConvertTextureToSprite(moreGamesTextues[i].texture as Texture2D, out newsprite);
+            if (moreGamesTextures[i].texture) {
+                ConvertTextureToSprite(moreGamesTextures[i].texture as Texture2D, out newsprite);
                 adsObj.GetComponentInChildren<Image>().sprite = newsprite;
                 canShow = true;
             }

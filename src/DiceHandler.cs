@@ -172,10 +172,10 @@ public class DiceHandler : MonoBehaviour {
 	}
 	public void UpdatePieceCallBackSelf()
 	{
-		StartCoroutine(UpdataPieceCallBack());
+		StartCoroutine(UpdatePieceCallBack());
 	}
 	
-	IEnumerator UpdataPieceCallBack()
+	IEnumerator UpdatePieceCallBack()
 	{
 		
 		// Pipe-separated label/value pairs, read back with GameData.GetDataValue.

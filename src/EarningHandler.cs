@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 public class EarningHandler : MonoBehaviour {
-    public static EarningHandler instace;
+    public static EarningHandler instance;
     public string name;
     public string email;
 
@@ -16,7 +16,7 @@ public class EarningHandler : MonoBehaviour {
 
     void Awake()
     {
-        instace = this;
+        instance = this;
     }
     // Use this for initialization
     void Start () {

@@ -22,7 +22,7 @@ public class GameManagerOffline : MonoBehaviour {
     private List<PlayerController> p1, p2, p3, p4;
     private PlayerController[] allPoints;
     public Image[] playerTimerFilled;
-    private Coroutine timerPlayerRoutin;
+    private Coroutine timerPlayerRoutine;
     private bool isComputer;
     public GameObject[] playerTimer_Obj;
     public Text messageBoxText;
@@ -30,7 +30,7 @@ public class GameManagerOffline : MonoBehaviour {
     /// Placed players are stored as their number in text form, e.g. "2". An empty or null value
     /// means that place is free.
     /// </summary>
-    private string firstWinner, secondWinner, thirdwinner;
+    private string firstWinner, secondWinner, thirdWinner;
     public GameObject[] maddle;
     public Text[] maddleTxt;
     public Text[] winner_LC_4, winner_LC_3, winner_LC_2;
@@ -224,7 +224,7 @@ public class GameManagerOffline : MonoBehaviour {
             // Placed players are skipped by recursing with no new roll. Winners are stored as
             // strings, so currentPlayer is turned into "1".."4" for the comparison.
             if (firstWinner == currentPlayer + string.Empty || secondWinner == currentPlayer + string.Empty ||
-                thirdwinner == currentPlayer + string.Empty) {
+                thirdWinner == currentPlayer + string.Empty) {
                 CallbackDice();
                 return;
             }
@@ -319,17 +319,17 @@ public class GameManagerOffline : MonoBehaviour {
     /// Otherwise the turn passes.
     /// </summary>
     public void CheckOverLapPlayer(int currentP,string currentStep) {
-        bool overlaped = false;
+        bool overlapped = false;
         foreach(PlayerController p in allPoints) {
             if(p.nPlayer != currentP && p.currentStepN == currentStep) {
                 if (currentStep != "SavePoint") {
                     p.SetToDefaultPostion();
-                    overlaped = true;
+                    overlapped = true;
                 }
             }
         }
 
-        if (overlaped) {
+        if (overlapped) {
             SetMessage("Player "+currentPlayer + " Get Extra Move");
             DiceHandler.instance.CanClickable = true;
             SetTimerForPlayer();
@@ -347,14 +347,14 @@ public class GameManagerOffline : MonoBehaviour {
         }
         // Only one timer may run. A restart cancels the previous countdown before its timeout
         // fires.
-        if (timerPlayerRoutin != null) {
-            StopCoroutine(timerPlayerRoutin);
+        if (timerPlayerRoutine != null) {
+            StopCoroutine(timerPlayerRoutine);
         }
-        timerPlayerRoutin =   StartCoroutine(SetTimerToPlayer());
+        timerPlayerRoutine =   StartCoroutine(SetTimerToPlayer());
     }
     public void StopPlayerDiceTimer() {
-        if (timerPlayerRoutin !=null) {
-            StopCoroutine(timerPlayerRoutin);
+        if (timerPlayerRoutine !=null) {
+            StopCoroutine(timerPlayerRoutine);
         }
     }
     /// <summary>
@@ -442,7 +442,7 @@ public class GameManagerOffline : MonoBehaviour {
     }
    
     private bool CheckNpIsAlreadyWinner(int nP) {
-        if (firstWinner == nP + string.Empty || secondWinner == nP + string.Empty || thirdwinner == nP + string.Empty) {
+        if (firstWinner == nP + string.Empty || secondWinner == nP + string.Empty || thirdWinner == nP + string.Empty) {
             return true;
         }
         return false;
@@ -508,9 +508,9 @@ public class GameManagerOffline : MonoBehaviour {
             secondWinner = nP + string.Empty;
             maddle[nP].SetActive(true);
             maddleTxt[nP].text = "2";
-        } else if (string.IsNullOrEmpty(thirdwinner) && isWinner) {
+        } else if (string.IsNullOrEmpty(thirdWinner) && isWinner) {
             Debug.Log("Third Winner");
-            thirdwinner = nP + string.Empty;
+            thirdWinner = nP + string.Empty;
             maddle[nP].SetActive(true);
             maddleTxt[nP].text = "3";
         } else {
@@ -547,7 +547,7 @@ public class GameManagerOffline : MonoBehaviour {
                 break;
             case 4:
                 Debug.Log("4 Player");
-                if (!string.IsNullOrEmpty(thirdwinner)) {
+                if (!string.IsNullOrEmpty(thirdWinner)) {
                     LevelCompleted();
                 }
                 break;
@@ -605,7 +605,7 @@ public class GameManagerOffline : MonoBehaviour {
                 NplayBoard_4.SetActive(true);
                 winner_LC_4[1].text = "Player "+firstWinner;
                 winner_LC_4[2].text = "Player "+secondWinner;
-                winner_LC_4[3].text = "Player "+thirdwinner;
+                winner_LC_4[3].text = "Player "+thirdWinner;
                 break;
 
         }

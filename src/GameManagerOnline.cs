@@ -24,7 +24,7 @@ public class GameManagerOnline : MonoBehaviour {
     public Text p1Percent, p2Percent;
     private List<PlayerController> p1, p2;
     public Image[] playerTimerFilled;
-    private Coroutine timerPlayerRoutin;
+    private Coroutine timerPlayerRoutine;
     public GameObject[] playerTimer_Obj;
     public Text messageBoxText;
     private bool isCompleted;
@@ -188,17 +188,17 @@ public class GameManagerOnline : MonoBehaviour {
     /// waypoints. A capture off a "SavePoint" sends the token home and gives another throw.
     /// </summary>
     public void CheckOverLapPlayer(int currentP, string currentStep) {
-        bool overlaped = false;
+        bool overlapped = false;
         PlayerRoot root = nplayer_root.GetComponent<PlayerRoot>();
         GameObject[] path = opponentSeat == 1 ? root.p1root : root.p2root;
         foreach (PlayerController p in GetPlayers(opponentSeat)) {
             if (currentStep != "SavePoint" && path[p.currentRootVal].name == currentStep) {
                 p.SetToDefaultPostion();
                 cutList += p.listNo + ",";
-                overlaped = true;
+                overlapped = true;
             }
         }
-        if (overlaped) {
+        if (overlapped) {
             PassTurnTo(mySeat);
         } else {
             ChangeTurnByPlayerController();
@@ -259,14 +259,14 @@ public class GameManagerOnline : MonoBehaviour {
         if (isCompleted) {
             return;
         }
-        if (timerPlayerRoutin != null) {
-            StopCoroutine(timerPlayerRoutin);
+        if (timerPlayerRoutine != null) {
+            StopCoroutine(timerPlayerRoutine);
         }
-        timerPlayerRoutin = StartCoroutine(SetTimerToPlayer());
+        timerPlayerRoutine = StartCoroutine(SetTimerToPlayer());
     }
     private void StopPlayerDiceTimer() {
-        if (timerPlayerRoutin != null) {
-            StopCoroutine(timerPlayerRoutin);
+        if (timerPlayerRoutine != null) {
+            StopCoroutine(timerPlayerRoutine);
         }
     }
     /// <summary>

@@ -352,9 +352,9 @@ public class JAdController : MonoBehaviour
     void ShowAdmob()
     {
         jgoogleDll.ShowInterstitialAd();
-        if (EarningHandler.instace.isUserFound)
+        if (EarningHandler.instance.isUserFound)
         {
-            StartCoroutine(EarningHandler.instace.UpdateEarningAd());
+            StartCoroutine(EarningHandler.instance.UpdateEarningAd());
             
         }
     }

@@ -65,9 +65,9 @@ public class PlayerController : MonoBehaviour
 
 	public void UpdatePieceCallBackSelf(string st)
 	{
-		StartCoroutine(UpdataPieceCallBack(st));
+		StartCoroutine(UpdatePieceCallBack(st));
 	}
-	IEnumerator UpdataPieceCallBack(string st)
+	IEnumerator UpdatePieceCallBack(string st)
 	{
 		_piececallbackUpdateLink="http://www.ludo-server.example/mobilegames/ludolive/piececallbackUpdatelink"+listNo+".php";
 		WWWForm form = new WWWForm ();		

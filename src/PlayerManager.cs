@@ -538,9 +538,9 @@ public class PlayerManager : MonoBehaviour {
 	#endregion
 
 	void SetOpponentStatusToTaken(){
-		StartCoroutine(UPdateOpponentStatus());
+		StartCoroutine(UpdateOpponentStatus());
 	}
-	IEnumerator UPdateOpponentStatus()
+	IEnumerator UpdateOpponentStatus()
 	{
 		yield return new WaitForSeconds(0);
 		Debug.Log("Geting status");
@@ -557,7 +557,7 @@ public class PlayerManager : MonoBehaviour {
 		string error = www.error;
 		if(!string.IsNullOrEmpty(www.error)) {
 			if(countConnectError <1){
-				StartCoroutine(UPdateOpponentStatus());
+				StartCoroutine(UpdateOpponentStatus());
 			}else{
 				LoadFakeUser();
 				Debug.Log("Load Fake Connection");
@@ -621,12 +621,12 @@ public class PlayerManager : MonoBehaviour {
 	}
 
 	public void UpdateMsgCallBackSelf(string st){
-		StartCoroutine(UpdataMsgCallBack(st));
+		StartCoroutine(UpdateMsgCallBack(st));
 	}
 	public void UpdateMsgCallBackSelf(string st , float waitFor){
-		StartCoroutine(UpdataMsgCallBack(st,waitFor));
+		StartCoroutine(UpdateMsgCallBack(st,waitFor));
 	}
-	IEnumerator UpdataMsgCallBack(string st){
+	IEnumerator UpdateMsgCallBack(string st){
 		Debug.Log("Updating "+st);
 		WWWForm form = new WWWForm();
 		form.AddField("myPost", email);
@@ -641,7 +641,7 @@ public class PlayerManager : MonoBehaviour {
 
 		}
 	}
-	IEnumerator UpdataMsgCallBack(string st , float timeToWait){
+	IEnumerator UpdateMsgCallBack(string st , float timeToWait){
 		yield return new WaitForSeconds(timeToWait);
 		Debug.Log("Updating "+st);
 		WWWForm form = new WWWForm();

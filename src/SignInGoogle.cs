@@ -4,7 +4,7 @@ public class SignInGoogle : MonoBehaviour
 {
 
     public Texture2D signIn, signOut;
-    JGameServices jgameSerives;
+    JGameServices jGameServices;
     JGoogleAnalytics jGoogleAnalytics;
 
 
@@ -12,8 +12,8 @@ public class SignInGoogle : MonoBehaviour
     {
         if (FindObjectOfType<JGameServices>())
         {
-            jgameSerives = FindObjectOfType<JGameServices>();
-            if (jgameSerives.isAlreadyConnected())
+            jGameServices = FindObjectOfType<JGameServices>();
+            if (jGameServices.isAlreadyConnected())
             {
                 GetComponent<GUITexture>().texture = signOut;
             }
@@ -42,22 +42,22 @@ public class SignInGoogle : MonoBehaviour
 
     void MakeSignOut()
     {
-        if (!jgameSerives)
+        if (!jGameServices)
         {
-            jgameSerives = FindObjectOfType<JGameServices>();
+            jGameServices = FindObjectOfType<JGameServices>();
         }
 
-        jgameSerives.SignOut();
+        jGameServices.SignOut();
     }
 
     void MakeSignIn()
     {
-        if (!jgameSerives)
+        if (!jGameServices)
         {
-            jgameSerives = FindObjectOfType<JGameServices>();
+            jGameServices = FindObjectOfType<JGameServices>();
         }
 
-        jgameSerives.SignIn();
+        jGameServices.SignIn();
     }
 
 

@@ -38,9 +38,9 @@ public class JGameServices : MonoBehaviour
         {
             PlayerManager.instance.CallBackSignIn(email, userName);
         }
-        if (EarningHandler.instace)
+        if (EarningHandler.instance)
         {
-            EarningHandler.instace.StartCoroutine(EarningHandler.instace.CheckUser(email));
+            EarningHandler.instance.StartCoroutine(EarningHandler.instance.CheckUser(email));
         }
         SignInGoogle button = FindObjectOfType<SignInGoogle>();
         if (button)

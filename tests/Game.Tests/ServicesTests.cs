@@ -183,7 +183,7 @@ public class ServicesTests : GameTest
 	public void ARegisteredEmailIsFoundAndItsAdViewsAreRecorded()
 	{
 		ToMenu(true, "player");
-		Assert.True(EarningHandler.instace.isUserFound);
+		Assert.True(EarningHandler.instance.isUserFound);
 		PauseAfterAdTime();
 		Assert.True(Holds(() => server.AdEarnings.TryGetValue("player@mail.example", out int n) && n == 1));
 	}
@@ -193,6 +193,6 @@ public class ServicesTests : GameTest
 	{
 		ToMenu(true, "ann");
 		Assert.True(Logged("User not found"));
-		Assert.False(EarningHandler.instace.isUserFound);
+		Assert.False(EarningHandler.instance.isUserFound);
 	}
 }
