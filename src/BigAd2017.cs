@@ -77,21 +77,21 @@ public class BigAd2017 : MonoBehaviour {
                 string mgName = node.Attributes.GetNamedItem("appName").Value;
                 string shouldUse = node.Attributes.GetNamedItem("shouldUse").Value;
 
-                string gamid = node.Attributes.GetNamedItem("appId" + i).Value;
+                string gameId = node.Attributes.GetNamedItem("appId" + i).Value;
                 string comId = node.Attributes.GetNamedItem("comId" + i).Value;
 
-                string marketUrl = market_Link + comId + gamid;
+                string marketUrl = market_Link + comId + gameId;
 
                 GameObject newMoreGui = Instantiate(GuiTextuerHolder);
                 moreGamesTextures[i] = newMoreGui.GetComponent<GUITexture>();
                 newMoreGui.transform.parent = GuiTextuerHolder.transform.parent.transform;
                 // Waiting here loads images one at a time; a failed download leaves the texture
                 // null and AddImages gives that slot no sprite.
-                yield return StartCoroutine(LoadTexture(moreGamesTextures[i], images_Link + gamid + "BigAd" + playMod + ".jpg"));
+                yield return StartCoroutine(LoadTexture(moreGamesTextures[i], images_Link + gameId + "BigAd" + playMod + ".jpg"));
                 MoreGameClass mg = new MoreGameClass
                 {
                     comId = comId,
-                    gameId = gamid,
+                    gameId = gameId,
                     marketUrl = marketUrl,
                     texture = moreGamesTextures[i].texture as Texture2D
                 }; 
@@ -155,8 +155,8 @@ public class BigAd2017 : MonoBehaviour {
     void ConvertTextureToSprite( Texture2D fromTexture, out Sprite toSprite)
     {
         Rect tRect = new Rect(0, 0, fromTexture.width, fromTexture.height);
-        Vector2 _p = new Vector2(0.5f, 0.5f);
-        toSprite = Sprite.Create(fromTexture, tRect, _p);
+        Vector2 pivot = new Vector2(0.5f, 0.5f);
+        toSprite = Sprite.Create(fromTexture, tRect, pivot);
     }
 
     void OpenUrl(string _url)

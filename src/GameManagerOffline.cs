@@ -247,41 +247,41 @@ public class GameManagerOffline : MonoBehaviour {
     }
 
     private void UpdatePlayerPercentage() {
-        float getPoinPercentge = 0;
+        float movedSteps = 0;
         // Each token counts up to maxMove and GetPlayOnType() scales it per player. Example:
         // GetPlayOnType() 2 gives 114. Tokens at 57 and 0 show 50%. The int cast truncates, so
         // 99.9 shows as 99%.
         float totalMove = maxMove*GameData.GetPlayOnType();
         if (p1.Count > 0) {
             foreach (PlayerController p in p1) {
-                getPoinPercentge += p.currentRootVal;
+                movedSteps += p.currentRootVal;
             }
-            float playerPercentage = (float)getPoinPercentge/ (float)totalMove;
+            float playerPercentage = (float)movedSteps/ (float)totalMove;
             float getPercentage = (playerPercentage)*100f;
             p1Percent.text = (int)getPercentage + "%";
         }
-        getPoinPercentge = 0;
+        movedSteps = 0;
         if (p2.Count > 0) {
             foreach (PlayerController p in p2) {
-                getPoinPercentge += p.currentRootVal;
+                movedSteps += p.currentRootVal;
             }
-            float getPercentage = (float)getPoinPercentge / (float)totalMove * 100f;
+            float getPercentage = (float)movedSteps / (float)totalMove * 100f;
             p2Percent.text = (int)getPercentage + "%";
         }
-        getPoinPercentge = 0;
+        movedSteps = 0;
         if (p3.Count > 0) {
             foreach (PlayerController p in p3) {
-                getPoinPercentge += p.currentRootVal;
+                movedSteps += p.currentRootVal;
             }
-            float getPercentage = (float)getPoinPercentge / (float)totalMove * 100f;
+            float getPercentage = (float)movedSteps / (float)totalMove * 100f;
             p3Percent.text = (int)getPercentage + "%";
         }
-        getPoinPercentge = 0;
+        movedSteps = 0;
         if (p4.Count > 0) {
             foreach (PlayerController p in p4) {
-                getPoinPercentge += p.currentRootVal;
+                movedSteps += p.currentRootVal;
             }
-            float getPercentage = (float)getPoinPercentge / (float)totalMove * 100f;
+            float getPercentage = (float)movedSteps / (float)totalMove * 100f;
             p4Percent.text = (int)getPercentage + "%";
         }
 

@@ -296,11 +296,11 @@ public class GameManagerOnline : MonoBehaviour {
         p2Percent.text = GetPercentage(p2) + "%";
     }
     private int GetPercentage(List<PlayerController> plist) {
-        float getPoinPercentge = 0;
+        float movedSteps = 0;
         foreach (PlayerController p in plist) {
-            getPoinPercentge += p.currentRootVal;
+            movedSteps += p.currentRootVal;
         }
-        return (int)(getPoinPercentge / (maxMove * GameData.GetPlayOnType()) * 100f);
+        return (int)(movedSteps / (maxMove * GameData.GetPlayOnType()) * 100f);
     }
 
     public void SetMessage(string msg) {

@@ -49,16 +49,16 @@ public class MoreGame2017 : MonoBehaviour {
             moreGameSprite = new Sprite[maxCount];
             for (int i = 1; i < maxCount; i++)
             {
-                string gamid = node.Attributes.GetNamedItem("appId" + i).Value;
+                string gameId = node.Attributes.GetNamedItem("appId" + i).Value;
                 string comId = node.Attributes.GetNamedItem("comId" + i).Value;
                 MoreGameClass mg = new MoreGameClass
                 {
                     comId = comId,
-                    gameId = gamid,
-                    marketUrl = market_Link + comId + gamid
+                    gameId = gameId,
+                    marketUrl = market_Link + comId + gameId
                 };
                 // A failed download leaves the texture null and that slot without a sprite.
-                yield return StartCoroutine(LoadTexture(mg, images_Link + gamid + "MoreGame.jpg"));
+                yield return StartCoroutine(LoadTexture(mg, images_Link + gameId + "MoreGame.jpg"));
                 moreGamesList.Add(mg);
                 if (mg.texture)
                 {
@@ -94,8 +94,8 @@ public class MoreGame2017 : MonoBehaviour {
     void ConvertTextureToSprite(Texture2D fromTexture, out Sprite toSprite)
     {
         Rect tRect = new Rect(0, 0, fromTexture.width, fromTexture.height);
-        Vector2 _p = new Vector2(0.5f, 0.5f);
-        toSprite = Sprite.Create(fromTexture, tRect, _p);
+        Vector2 pivot = new Vector2(0.5f, 0.5f);
+        toSprite = Sprite.Create(fromTexture, tRect, pivot);
     }
 
     void OpenUrl(string _url)

@@ -52,8 +52,8 @@ public class SubTimer : MonoBehaviour
 				lootWords.Add (dicKeyType, delegate {
 						// The pref holds a DateTime string; a missing or unparsable value makes
 						// Convert.ToDateTime throw.
-						System.TimeSpan turnTimer=System.Convert.ToDateTime(PlayerPrefs.GetString(prefString))-System.DateTime.Now;
-						if(turnTimer.TotalSeconds<=0)
+						System.TimeSpan timeLeft=System.Convert.ToDateTime(PlayerPrefs.GetString(prefString))-System.DateTime.Now;
+						if(timeLeft.TotalSeconds<=0)
 						{
 								// When repeating, the deadline moves to now plus hours, minutes
 								// and seconds, so the reward fires once per period rather than
@@ -63,9 +63,9 @@ public class SubTimer : MonoBehaviour
 										Debug.Log("Sala yah ku update hora");
 
 									
-										System.TimeSpan wt = new System.TimeSpan(hoursToGo, minuteToGo, secondsToGo);
-										System.DateTime tm = System.DateTime.Now+wt;
-										PlayerPrefs.SetString(prefString, tm.ToString());
+										System.TimeSpan period = new System.TimeSpan(hoursToGo, minuteToGo, secondsToGo);
+										System.DateTime nextTime = System.DateTime.Now+period;
+										PlayerPrefs.SetString(prefString, nextTime.ToString());
 			
 										UpdateStuff();
 								}
@@ -76,19 +76,19 @@ public class SubTimer : MonoBehaviour
 								}
 								return emptyText;
 						}
-						if(turnTimer.Days>0)
-							return turnTimer.Days + " Days";
-						if(turnTimer.Hours>0)
-							return string.Format("{0:00}:{1:00}:{2:00}",turnTimer.Hours,turnTimer.Minutes,turnTimer.Seconds);
-						return string.Format("{0:00}:{1:00}",turnTimer.Minutes,turnTimer.Seconds);
+						if(timeLeft.Days>0)
+							return timeLeft.Days + " Days";
+						if(timeLeft.Hours>0)
+							return string.Format("{0:00}:{1:00}:{2:00}",timeLeft.Hours,timeLeft.Minutes,timeLeft.Seconds);
+						return string.Format("{0:00}:{1:00}",timeLeft.Minutes,timeLeft.Seconds);
 				});
 				initialized=true;
 		}
 void StartNextTime()
 {
-	System.TimeSpan wt = new System.TimeSpan(hoursToGo, minuteToGo, secondsToGo);
-	System.DateTime tm = System.DateTime.Now+wt;
-	PlayerPrefs.SetString(prefString, tm.ToString());
+	System.TimeSpan period = new System.TimeSpan(hoursToGo, minuteToGo, secondsToGo);
+	System.DateTime nextTime = System.DateTime.Now+period;
+	PlayerPrefs.SetString(prefString, nextTime.ToString());
 }
 		void UpdateLabel ()
 		{
