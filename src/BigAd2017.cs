@@ -84,7 +84,7 @@ public class BigAd2017 : MonoBehaviour {
 
                 GameObject newMoreGui = Instantiate(GuiTextuerHolder);
                 moreGamesTextures[i] = newMoreGui.GetComponent<GUITexture>();
-                newMoreGui.transform.parent = GuiTextuerHolder.transform.parent.transform;
+                newMoreGui.transform.parent = GuiTextuerHolder.transform.parent;
                 // Waiting here loads images one at a time; a failed download leaves the texture
                 // null and AddImages gives that slot no sprite.
                 yield return StartCoroutine(LoadTexture(moreGamesTextures[i], images_Link + gameId + "BigAd" + playMod + ".jpg"));
@@ -118,7 +118,7 @@ public class BigAd2017 : MonoBehaviour {
         allAdsPic = new GameObject[maxCount];
         for (int i = 1; i < maxCount; i++)
         {
-            GameObject adsObj = Instantiate(MObj) as GameObject;
+            GameObject adsObj = Instantiate(MObj);
             adsObj.name = "MoreGame" + i;
             adsObj.transform.parent = MObj.transform.parent;
             adsObj.transform.localPosition = MObj.transform.localPosition;

@@ -191,9 +191,7 @@ public class DiceHandler : MonoBehaviour {
 		WWW www = new WWW(_piececallbackUpdateLink,form);
 		yield return www;
 		
-		string data = www.data;
-		string error = www.error;
-		if(!string.IsNullOrEmpty(error))
+		if(!string.IsNullOrEmpty(www.error))
 		{
 			Debug.Log("ConnectionLost");
 		

@@ -61,7 +61,6 @@ public class GameManagerOffline : MonoBehaviour {
         return false;
     }
     public void ApplyMoveToPlayer(int diceVal) {
-        bool callCallback= true;
         switch (currentPlayer) {
             case 1:
                 if (p1.Count > 0) {
@@ -71,7 +70,6 @@ public class GameManagerOffline : MonoBehaviour {
                     if (CanMoveByMultipleController(p1, diceVal)) {
                         EnablePlayerControllerClick();
                         SetMessage("Click to move");
-                        callCallback = false;
                         return;
                     }
                     // With a single movable token it is moved at once, trying tokens in list
@@ -98,7 +96,6 @@ public class GameManagerOffline : MonoBehaviour {
                         if (isComputer) {
                             ChooseRandomMoveByComputer(p2, diceVal);
                         }else {
-                            callCallback = false;
                             EnablePlayerControllerClick();
                             SetMessage("Click to move");
                         }
@@ -123,7 +120,6 @@ public class GameManagerOffline : MonoBehaviour {
                     if (CanMoveByMultipleController(p3, diceVal)) {
                         EnablePlayerControllerClick();
                         SetMessage("Click to move");
-                        callCallback = false;
                         return;
                     }
                     if (p3[0].CanMoveable(diceVal)) {
@@ -145,7 +141,6 @@ public class GameManagerOffline : MonoBehaviour {
                     if (CanMoveByMultipleController(p4, diceVal)) {
                         EnablePlayerControllerClick();
                         SetMessage("Click to move");
-                        callCallback = false;
                         return;
                     }
                     if (p4[0].CanMoveable(diceVal)) {
@@ -256,33 +251,28 @@ public class GameManagerOffline : MonoBehaviour {
             foreach (PlayerController p in p1) {
                 movedSteps += p.currentRootVal;
             }
-            float playerPercentage = (float)movedSteps/ (float)totalMove;
-            float getPercentage = (playerPercentage)*100f;
-            p1Percent.text = (int)getPercentage + "%";
+            p1Percent.text = (int)(movedSteps / totalMove * 100f) + "%";
         }
         movedSteps = 0;
         if (p2.Count > 0) {
             foreach (PlayerController p in p2) {
                 movedSteps += p.currentRootVal;
             }
-            float getPercentage = (float)movedSteps / (float)totalMove * 100f;
-            p2Percent.text = (int)getPercentage + "%";
+            p2Percent.text = (int)(movedSteps / totalMove * 100f) + "%";
         }
         movedSteps = 0;
         if (p3.Count > 0) {
             foreach (PlayerController p in p3) {
                 movedSteps += p.currentRootVal;
             }
-            float getPercentage = (float)movedSteps / (float)totalMove * 100f;
-            p3Percent.text = (int)getPercentage + "%";
+            p3Percent.text = (int)(movedSteps / totalMove * 100f) + "%";
         }
         movedSteps = 0;
         if (p4.Count > 0) {
             foreach (PlayerController p in p4) {
                 movedSteps += p.currentRootVal;
             }
-            float getPercentage = (float)movedSteps / (float)totalMove * 100f;
-            p4Percent.text = (int)getPercentage + "%";
+            p4Percent.text = (int)(movedSteps / totalMove * 100f) + "%";
         }
 
     }

@@ -265,7 +265,7 @@ public class JAdController : MonoBehaviour
     {
         if ((PlayerPrefs.GetInt("Level") >= 3) && (PlayerPrefs.GetInt("OnTimeAdd") <= 0))
         {
-            transform.gameObject.AddComponent<PushNotificationsAndroid>();
+            gameObject.AddComponent<PushNotificationsAndroid>();
             PlayerPrefs.SetInt("OnTimeAdd", 1);
         }
     }

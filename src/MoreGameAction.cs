@@ -85,12 +85,12 @@ public class MoreGameAction : MonoBehaviour {
 
             currentMoreGame = int.Parse(noOfMg);
             Debug.Log(currentMoreGame);
-            gameUrl[1] = (comMarketLink  + comId1 + ((object)appId1).ToString());
-            gameUrl[2] = (comMarketLink  + comId2 + ((object)appId2).ToString());
-            gameUrl[3] = (comMarketLink  + comId3 + ((object)appId3).ToString());
-            gameUrl[4] = (comMarketLink  + comId4 + ((object)appId4).ToString());
-            gameUrl[5] = (comMarketLink  + comId5 + ((object)appId5).ToString());
-            gameUrl[6] = (comMarketLink  + comId6 + ((object)appId6).ToString());
+            gameUrl[1] = comMarketLink + comId1 + appId1;
+            gameUrl[2] = comMarketLink + comId2 + appId2;
+            gameUrl[3] = comMarketLink + comId3 + appId3;
+            gameUrl[4] = comMarketLink + comId4 + appId4;
+            gameUrl[5] = comMarketLink + comId5 + appId5;
+            gameUrl[6] = comMarketLink + comId6 + appId6;
             StartCoroutine(LoadTexture(Moregame[0].gameObject, (comImageLink + appId1 + ".jpg")));
             CheckSameId(appId1, 0);
             StartCoroutine(LoadTexture(Moregame[1].gameObject, (comImageLink + appId2 + ".jpg")));
@@ -165,7 +165,7 @@ public class MoreGameAction : MonoBehaviour {
         {
             if (MoreGameP.activeInHierarchy)
             {
-                MoreGameP.gameObject.SetActive(false);
+                MoreGameP.SetActive(false);
 
                 Invoke("MoreGameFalse", 0.3f);
             }

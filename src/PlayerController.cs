@@ -77,10 +77,8 @@ public class PlayerController : MonoBehaviour
 		
 		WWW www = new WWW (_piececallbackUpdateLink,form);
 		yield return www;
-		string data = www.data;
-		string err = www.error;
 		
-		if (!string.IsNullOrEmpty (err)) {
+		if (!string.IsNullOrEmpty (www.error)) {
 			Debug.Log ("ConnectionLost");
 		}
 		//send update again
@@ -91,12 +89,10 @@ public class PlayerController : MonoBehaviour
 	{
 		if (isMovingOpponent)
 						return;
-		string data=st;
-		string dataPType=GameData.GetDataValue(data, "ptype|");
-		string dataPosiX=GameData.GetDataValue(data, "PositionX|") ;
-		string dataPosiY=GameData.GetDataValue(data, "PositionY|" );
-		string dataPosiZ=GameData.GetDataValue(data, "PositionZ|");
-		string dataRoot=GameData.GetDataValue(data, "Root|");
+		string dataPosiX=GameData.GetDataValue(st, "PositionX|") ;
+		string dataPosiY=GameData.GetDataValue(st, "PositionY|" );
+		string dataPosiZ=GameData.GetDataValue(st, "PositionZ|");
+		string dataRoot=GameData.GetDataValue(st, "Root|");
 		int root;
 		float posX, posY, posZ;
 		if (!int.TryParse(dataRoot, out root) || root < 0 || root > maxMove)

@@ -127,8 +127,6 @@ public class PlayerManager : MonoBehaviour {
 		form.AddField("statusPost", GetStatus());
 		WWW www = new WWW(updateStatusLink, form);
 		yield return www;
-		string result = www.data;
-		string error = www.error;
 		if(!string.IsNullOrEmpty(www.error)) {
 			if(countConnectError <1){
 
@@ -138,7 +136,7 @@ public class PlayerManager : MonoBehaviour {
 				Debug.Log("Fake User");
 			}	
 			countConnectError ++;
-			Debug.Log("ConnectionLost"+error);
+			Debug.Log("ConnectionLost"+www.error);
 		}else{
 			countConnectError =0;
 		}
@@ -481,7 +479,6 @@ public class PlayerManager : MonoBehaviour {
 			Debug.Log( "No user Online Found");
 			yield break;
 		}
-		string error = www.error;
 		if(!string.IsNullOrEmpty(www.error)) {
 			if(countConnectError <1){
 
@@ -491,7 +488,7 @@ public class PlayerManager : MonoBehaviour {
 				Debug.Log("LoadFakeUser");
 			}	
 			countConnectError ++;
-			Debug.Log("ConnectionLost"+error);
+			Debug.Log("ConnectionLost"+www.error);
 			yield break;
 		}else{
 			countConnectError =0;
@@ -553,8 +550,6 @@ public class PlayerManager : MonoBehaviour {
 		
 		Debug.Log("Geting status");
 		yield return www;
-		string result = www.data;
-		string error = www.error;
 		if(!string.IsNullOrEmpty(www.error)) {
 			if(countConnectError <1){
 				StartCoroutine(UpdateOpponentStatus());
@@ -563,7 +558,7 @@ public class PlayerManager : MonoBehaviour {
 				Debug.Log("Load Fake Connection");
 			}	
 			countConnectError ++;
-			Debug.Log("ConnectionLost"+error);
+			Debug.Log("ConnectionLost"+www.error);
 			yield break;
 		}else{
 			countConnectError =0;
@@ -585,11 +580,10 @@ public class PlayerManager : MonoBehaviour {
 		WWW www = new WWW(_msgcallbackLink, form);
 		yield return www;
 		string result = www.data;
-		string error = www.error;
 		
 		if(!string.IsNullOrEmpty(www.error)) {
 			StartCoroutine(GetMsgCallBack());
-			Debug.Log("ConnectionLost"+error);
+			Debug.Log("ConnectionLost"+www.error);
 			yield break;
 		}
 		if(result == "None"){
@@ -633,8 +627,6 @@ public class PlayerManager : MonoBehaviour {
 		form.AddField("callbackPost", st);
 		WWW www = new WWW(_msgcallbackUpdateLink, form);
 		yield return www;
-		string result = www.data;
-		string error = www.error;
 		if(!string.IsNullOrEmpty(www.error)) {
 			Debug.Log("ConnectionLost");
 			UpdateMsgCallBackSelf(st);
@@ -649,8 +641,6 @@ public class PlayerManager : MonoBehaviour {
 		form.AddField("callbackPost", st);
 		WWW www = new WWW(_msgcallbackUpdateLink, form);
 		yield return www;
-		string result = www.data;
-		string error = www.error;
 		if(!string.IsNullOrEmpty(www.error)) {
 			Debug.Log("ConnectionLost");
 			UpdateMsgCallBackSelf(st);
@@ -673,9 +663,7 @@ public class PlayerManager : MonoBehaviour {
 		WWW www = new WWW(_resetallfieldsLink, form);
 
 		yield return www;
-		string result = www.data;
 		Debug.Log(www.data);
-		string error = www.error;
 		if(!string.IsNullOrEmpty(www.error)) {
 			Debug.Log("ConnectionLost");
 			StartCoroutine(ResetAllFields());

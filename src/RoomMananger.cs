@@ -89,8 +89,8 @@ public class RoomMananger : MonoBehaviour {
 	{
 			//tween used here
 			scroolView.SetActive (true);
-			iTween.MoveTo(meObj.gameObject,iTween.Hash("x",0,"islocal",true,"time",1,"delay",0,"easetype","spring"));
-			iTween.MoveTo(opponentObj.gameObject,iTween.Hash("x",0,"islocal",true,"time",1,"delay",0,"easetype","spring"));
+			iTween.MoveTo(meObj,iTween.Hash("x",0,"islocal",true,"time",1,"delay",0,"easetype","spring"));
+			iTween.MoveTo(opponentObj,iTween.Hash("x",0,"islocal",true,"time",1,"delay",0,"easetype","spring"));
 			
 	}
 	public void OnConnectedWithOpponent()//this method is called by Playermanager
